@@ -6,57 +6,68 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-Player.builder = Scenes.Build;
-Player.Load (1);
-Player.Frame (0.02f);
-Print ();
+Host.Start ();
+Console.WriteLine (Host.State ());
 string line;
-while (!Player.quit && (line = Console.ReadLine ()) != null) {
-	var words = line.Trim ().Split (' ');
-	var gui = Player.scene.Select (o => (MonoBehaviour) o.GetComponent<MenuGUI> () ?? o.GetComponent<GameGUI> ()).FirstOrDefault (b => b != null);
-	var button = gui?.GetType ().GetMethod (words [0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes);
-	var gun = Player.scene.Select (o => o.GetComponent<WeaponBehavior> ()).FirstOrDefault (w => w != null);
-	int frames = 1;
-	KeyCode? key = null;
-	if (button != null)
-		button.Invoke (gui, null);
-	else if (words [0] == "key" && words.Length == 2 && Enum.TryParse (words [1], out KeyCode k))
-		key = k;
-	else if (words [0] == "wait" && words.Length == 2 && float.TryParse (words [1], out var seconds))
-		frames = (int) Math.Round (seconds * 50);
-	else if (words [0] == "shoot" && gun != null)
-		gun.Shoot (Player.scene.FirstOrDefault (o => o.activeInHierarchy && o.GetComponent<SpeedUp> () != null));
-	else if (words [0] == "miss" && gun != null)
-		gun.Shoot (null);
-	else {
-		Console.WriteLine ("'" + line + "' is no command here");
-		continue;
-	}
-	bool loaded = false;
-	for (int i = 0; i < frames; i++)
-		loaded = Player.Frame (0.02f, i == 0 ? key : null);
-	if (loaded)
-		Player.Frame (0.02f);
-	Print ();
-}
-
-static void Print ()
-{
-	var objects = Player.scene.Where (o => o.activeInHierarchy).Select (o => o.name
-		+ (o.GetComponent<Text> () is Text t ? " \"" + t.text + "\"" : "")
-		+ (o.GetComponent<Button> () is Button b && !b.interactable ? " (disabled)" : "")
-		+ (o.GetComponent<Image> () is Image i ? " [" + i.sprite?.name + "]" : "")
-		+ (o.transform.localScale.x != 1 ? " scale " + o.transform.localScale.x.ToString ("0.00") : "")
-		+ (o.GetComponent<Animation> () is Animation a ? " fly " + a ["fly"].speed : ""));
-	Console.WriteLine (Application.loadedLevelName + ": " + string.Join (", ", objects) + " | pause " + AudioListener.pause + ", timeScale " + Time.timeScale);
-}
+while (!Player.quit && (line = Console.ReadLine ()) != null)
+	Console.WriteLine (Host.Command (line) ? Host.State () : "'" + line + "' is no command here");
 
 /// <summary>
-/// Builds the scene of an index as the game numbers them (1 Menu, 2 Lake, 3 Championship), with
-/// only the objects that the scripts' public fields need, and returns its name.
+/// The player's part: it builds the scenes, passes the typed commands in and reads the state out.
 /// </summary>
-public static class Scenes
+public static class Host
 {
+	public static void Start ()
+	{
+		Player.builder = Build;
+		Player.Load (1);
+		Player.Frame (0.02f);
+	}
+
+	/// <summary>Runs one typed command and the frames it takes; false when it is no command here.</summary>
+	public static bool Command (string line)
+	{
+		var words = line.Trim ().Split (' ');
+		var gui = Player.scene.Select (o => (MonoBehaviour) o.GetComponent<MenuGUI> () ?? o.GetComponent<GameGUI> ()).FirstOrDefault (b => b != null);
+		var button = gui?.GetType ().GetMethod (words [0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+		var gun = Player.scene.Select (o => o.GetComponent<WeaponBehavior> ()).FirstOrDefault (w => w != null);
+		int frames = 1;
+		KeyCode? key = null;
+		if (button != null)
+			button.Invoke (gui, null);
+		else if (words [0] == "key" && words.Length == 2 && Enum.TryParse (words [1], out KeyCode k))
+			key = k;
+		else if (words [0] == "wait" && words.Length == 2 && float.TryParse (words [1], out var seconds))
+			frames = (int) Math.Round (seconds * 50);
+		else if (words [0] == "shoot" && gun != null)
+			gun.Shoot (Player.scene.FirstOrDefault (o => o.activeInHierarchy && o.GetComponent<SpeedUp> () != null));
+		else if (words [0] == "miss" && gun != null)
+			gun.Shoot (null);
+		else
+			return false;
+		bool loaded = false;
+		for (int i = 0; i < frames; i++)
+			loaded = Player.Frame (0.02f, i == 0 ? key : null);
+		if (loaded)
+			Player.Frame (0.02f);
+		return true;
+	}
+
+	public static string State ()
+	{
+		var objects = Player.scene.Where (o => o.activeInHierarchy).Select (o => o.name
+			+ (o.GetComponent<Text> () is Text t ? " \"" + t.text + "\"" : "")
+			+ (o.GetComponent<Button> () is Button b && !b.interactable ? " (disabled)" : "")
+			+ (o.GetComponent<Image> () is Image i ? " [" + i.sprite?.name + "]" : "")
+			+ (o.transform.localScale.x != 1 ? " scale " + o.transform.localScale.x.ToString ("0.00") : "")
+			+ (o.GetComponent<Animation> () is Animation a ? " fly " + a ["fly"].speed : ""));
+		return Application.loadedLevelName + ": " + string.Join (", ", objects) + " | pause " + AudioListener.pause + ", timeScale " + Time.timeScale;
+	}
+
+	/// <summary>
+	/// Builds the scene of an index as the game numbers them (1 Menu, 2 Lake, 3 Championship), with
+	/// only the objects that the scripts' public fields need, and returns its name.
+	/// </summary>
 	public static string Build (int index)
 	{
 		if (index == 1) {
