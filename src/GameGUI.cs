@@ -36,7 +36,6 @@ public class GameGUI : MonoBehaviour
 			PlayerPrefs.SetInt ("Once",1);
 		}
 
-		AudioListener.pause = false;
 		Time.timeScale=1f;
 		killedDucks = 0;
 		once = false;
@@ -130,7 +129,7 @@ public class GameGUI : MonoBehaviour
 	{
 		Time.timeScale = 1;
 		PausedPanel.SetActive (false);
-		AudioListener.pause = false;
+		AudioListener.pause = PlayerPrefs.GetInt ("Sound") != 1;
 	}
 
 	public void Restart ()
@@ -173,20 +172,20 @@ public class GameGUI : MonoBehaviour
 
 
 	void checkLevelToUnLock(){
-		// Only scene index 2 unlocks; a win stores selectedLevel + 1.
-		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 1) {
+		// Only scene index 2 unlocks; a win raises the stored value to selectedLevel + 1.
+		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 1 && PlayerPrefs.GetInt ("UnlockedLevels") < 2) {
 			PlayerPrefs.SetInt ("UnlockedLevels", 2);
 		}
-		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 2) {
+		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 2 && PlayerPrefs.GetInt ("UnlockedLevels") < 3) {
 			PlayerPrefs.SetInt ("UnlockedLevels", 3);
 		}
-		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 3) {
+		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 3 && PlayerPrefs.GetInt ("UnlockedLevels") < 4) {
 			PlayerPrefs.SetInt ("UnlockedLevels", 4);
 		}
-		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 4) {
+		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 4 && PlayerPrefs.GetInt ("UnlockedLevels") < 5) {
 			PlayerPrefs.SetInt ("UnlockedLevels", 5);
 		}
-		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 5) {
+		if (Application.loadedLevel == 2 && MenuGUI.selectedLevel == 5 && PlayerPrefs.GetInt ("UnlockedLevels") < 6) {
 			PlayerPrefs.SetInt ("UnlockedLevels", 6);
 		}
 	}

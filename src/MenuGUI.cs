@@ -219,12 +219,12 @@ public class MenuGUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the listener pause and icon change; the stored "Sound" key is not updated, so the
-	/// choice resets on restart.
+	/// Toggles the listener pause and icon, and stores the choice in the "Sound" key.
 	/// </summary>
 	public void Sound()
 	{
 		menuSound = !menuSound;
+		PlayerPrefs.SetInt ("Sound", menuSound ? 1 : 0);
 		if (menuSound)
 		{
 			AudioListener.pause = false;

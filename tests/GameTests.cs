@@ -80,6 +80,10 @@ public class GameTests
 		Assert.True (Shown ("levelObjects[2]"));
 		Assert.Equal (4, Ducks ());
 		Assert.Equal ("0 / 4", Find<GameGUI> ().DucksCount.text);
+		Do ("Home", "Sound", "Play", "Lake", "Hunt");
+		Assert.True (AudioListener.pause);
+		Do ("Pause", "Resume");
+		Assert.True (AudioListener.pause);
 	}
 
 	[Fact]
@@ -107,6 +111,9 @@ public class GameTests
 		Assert.True (Shown ("LevelCompletePanel"));
 		Assert.Equal (3, PlayerPrefs.GetInt ("UnlockedLevels"));
 		Assert.Equal (0, Time.timeScale);
+		Do ("Home", "Play", "Lake", "Level1", "Hunt", "shoot", "shoot", "wait 3");
+		Assert.True (Shown ("LevelCompletePanel"));
+		Assert.Equal (3, PlayerPrefs.GetInt ("UnlockedLevels"));
 	}
 
 	[Fact]
