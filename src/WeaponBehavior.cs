@@ -8,6 +8,11 @@ public class WeaponBehavior : MonoBehaviour {
 	public static bool isoutofAmmo;
 	public int ammo;
 
+	// The flag is static and outlives the scene; a new gun is loaded.
+	void Awake () {
+		isoutofAmmo = false;
+	}
+
 	/// <summary>
 	/// One shot at what it hit, null for a miss; with no rounds left it does nothing.
 	/// </summary>

@@ -129,6 +129,10 @@ public class GameTests
 		Do ("shoot");
 		Assert.Equal (1, Ducks ());
 		Assert.Equal (0, GameGUI.killedDucks);
+		Do ("Home", "Play", "Championship");
+		Do (Enumerable.Repeat ("miss", 8).ToArray ());
+		Do ("Home", "Play", "Lake", "Hunt", "wait 3");
+		Assert.False (Shown ("LevelFailed"));
 	}
 
 	[Fact]
