@@ -67,10 +67,10 @@ public class GameGUI : MonoBehaviour
 	void Update ()
 	{
 		if (DucksCount != null) {
-			DucksCount.text = string.Empty + killedDucks + " / " + MenuGUI.toKill;
+			DucksCount.text = killedDucks + " / " + MenuGUI.toKill;
 		}
 		if (ScoreText != null) {
-			ScoreText.text = string.Empty + PlayerPrefs.GetInt ("Score");
+			ScoreText.text = PlayerPrefs.GetInt ("Score").ToString ();
 			PlayerPrefs.SetInt("Score",score);
 		}
 
