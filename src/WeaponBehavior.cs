@@ -8,7 +8,7 @@ public class WeaponBehavior : MonoBehaviour {
 	public static bool isoutofAmmo;
 	public int ammo;
 
-	// The flag is static and outlives the scene; a new gun is loaded.
+	// The flag is static and outlives the scene, so each new gun clears it.
 	void Awake () {
 		isoutofAmmo = false;
 	}
